@@ -497,6 +497,12 @@ namespace survarium_launcher
                 try
                 {
                     Directory.Delete(m_path_to_download_to + "\\http", true);
+                }
+                catch (Exception)
+                {
+                }
+                try
+                {
                     Directory.Delete(m_path_to_download_to + "\\torrent", true);
                 }
                 catch (Exception)

@@ -1,0 +1,8 @@
+namespace survarium_launcher
+{
+    public enum downloader_type
+    {
+        direct,
+        torrent
+    }
+}
