@@ -154,17 +154,6 @@ namespace launcher_tests
             wait_for(() => File.Exists(Path.Combine(m_home, ".local/share/game/game.exe")));
         }
 
-        // a second update server whose installer `spoil` damages after the .torrent is built from it
-        static stubs.update_server spoiled_server(Action<String> spoil)
-        {
-            String copy = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".exe");
-            File.Copy(installer, copy);
-            stubs.update_server result = start_server(port + 1, copy);
-            spoil(copy);
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + (port + 1));
-            return result;
-        }
-
         static launcher_form new_launcher(params String[] args)
         {
             return new launcher_form(args, new Mutex());
@@ -271,29 +260,20 @@ namespace launcher_tests
             Assert.True(Directory.Exists(Path.Combine(m_folder + "_new", "http")));
         }
 
-        [Fact]
-        public void direct_download_installs_the_game_and_play_follows()
+        [Theory]
+        [InlineData(downloader_type.direct, "http")]
+        [InlineData(downloader_type.torrent, "torrent")]
+        public void download_installs_the_game_and_play_follows(downloader_type type, String subfolder)
         {
-            save_settings(m_folder, downloader_type.direct);
+            save_settings(m_folder, type);
             List<String> statuses = run(new_launcher(), null);
             Assert.Contains(statuses, status => status.StartsWith("Status: downloading game installer...  ") && status.Contains("Remaining time"));
             Assert.Contains(m_progress_widths, width => width > 0);
             Assert.Equal("Status: installing game...", statuses[statuses.Count - 1]);
+            Assert.Equal(File.ReadAllBytes(installer), File.ReadAllBytes(Path.Combine(m_folder, subfolder, "game.exe")));
             wait_for_installer();
             Assert.Equal("1.0", installed_version());
             Assert.StartsWith("Status: the latest", run(new_launcher(), "Status: the latest")[1]);
-        }
-
-        [Fact]
-        public void torrent_download_installs_the_game()
-        {
-            save_settings(m_folder, downloader_type.torrent);
-            List<String> statuses = run(new_launcher(), null);
-            Assert.Contains(statuses, status => status.StartsWith("Status: downloading game installer...  ") && status.Contains("Remaining time"));
-            Assert.Contains(m_progress_widths, width => width > 0);
-            Assert.Equal("Status: installing game...", statuses[statuses.Count - 1]);
-            Assert.Equal(File.ReadAllBytes(installer), File.ReadAllBytes(Path.Combine(m_folder, "torrent", "game.exe")));
-            wait_for_installer();
         }
 
         [Fact]
@@ -307,25 +287,28 @@ namespace launcher_tests
             wait_for_installer();
         }
 
-        [Fact]
-        public void failed_direct_download_is_reported()
+        // the server's installer is deleted (a missing file), or zeroed after the .torrent was built from it
+        [Theory]
+        [InlineData(downloader_type.direct, "The remote server returned an error: (404) Not Found.")]
+        [InlineData(downloader_type.torrent, "piece 0 does not match its hash")]
+        public void failed_download_is_reported(downloader_type type, String message)
         {
-            stubs.update_server broken = spoiled_server(File.Delete);
-            save_settings(m_folder, downloader_type.direct);
+            String copy = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".exe");
+            File.Copy(installer, copy);
+            stubs.update_server broken = start_server(port + 1, copy);
+            if (type == downloader_type.direct)
+            {
+                File.Delete(copy);
+            }
+            else
+            {
+                File.WriteAllBytes(copy, new Byte[new FileInfo(copy).Length]);
+            }
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + (port + 1));
+            save_settings(m_folder, type);
             List<String> statuses = run(new_launcher(), "An error");
             broken.stop();
-            Assert.Equal("An error has occured: The remote server returned an error: (404) Not Found.", statuses[statuses.Count - 1]);
-            Assert.Equal(0, m_progress_widths[m_progress_widths.Count - 1]);
-        }
-
-        [Fact]
-        public void torrent_data_that_fails_its_hash_is_reported()
-        {
-            stubs.update_server broken = spoiled_server(copy => File.WriteAllBytes(copy, new Byte[new FileInfo(copy).Length]));
-            save_settings(m_folder, downloader_type.torrent);
-            List<String> statuses = run(new_launcher(), "An error");
-            broken.stop();
-            Assert.Equal("An error has occured: piece 0 does not match its hash", statuses[statuses.Count - 1]);
+            Assert.Equal("An error has occured: " + message, statuses[statuses.Count - 1]);
             Assert.Equal(0, m_progress_widths[m_progress_widths.Count - 1]);
         }
 

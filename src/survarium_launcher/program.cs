@@ -9,7 +9,7 @@ namespace survarium_launcher
         [STAThread]
         static void Main(String[] args)
         {
-            Mutex app_mutex = new Mutex(false, "survarium_launcher");
+            Mutex app_mutex = new Mutex(false, "game_launcher");
             Application.Run(new launcher_form(args, app_mutex));
         }
     }

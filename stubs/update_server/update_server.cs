@@ -14,7 +14,7 @@ namespace stubs
 {
     public class update_server
     {
-        public const Int32 piece_length = 4096;
+        private const Int32 piece_length = 4096;
 
         public update_server(Int32 port, String installer, Int32 bytes_per_second)
         {
@@ -25,7 +25,7 @@ namespace stubs
             m_listener.Prefixes.Add("http://*:" + port + "/");
         }
 
-        public static String latest_version()
+        private static String latest_version()
         {
             return Environment.GetEnvironmentVariable("STUBS_LATEST_VERSION") ?? "1.0";
         }
