@@ -258,6 +258,9 @@ namespace launcher_tests
             Assert.Equal(new String[] { checking, latest, restarting, "No access to folder \"" + blocker + "/folder\"!", restarting, checking, latest }, statuses);
             Assert.False(Directory.Exists(Path.Combine(m_folder, "torrent")));
             Assert.True(Directory.Exists(Path.Combine(m_folder + "_new", "http")));
+            RegistryKey settings = Registry.CurrentUser.OpenSubKey(key);
+            Assert.Equal(m_folder + "_new", settings.GetValue("path_to_download"));
+            Assert.Equal((Int32) downloader_type.direct, settings.GetValue("download_type"));
         }
 
         [Theory]

@@ -206,10 +206,12 @@ namespace survarium_launcher
                     String launcher = exe.ToString().ToLower();
                     if (!File.Exists(launcher))
                     {
+                        test.Close();
                         return "0.0";
                     }
                 }
                 Object version = test.GetValue("version");
+                test.Close();
                 if (version != null)
                 {
                     return version.ToString();
@@ -533,6 +535,10 @@ namespace survarium_launcher
             } while (true);
             m_downloader_type = form.download_type;
             m_path_to_download_to = form.downloads_folder;
+            RegistryKey settings_key = Registry.CurrentUser.CreateSubKey("Software\\Vostok Games\\Survarium");
+            settings_key.SetValue("path_to_download", m_path_to_download_to);
+            settings_key.SetValue("download_type", (int) m_downloader_type);
+            settings_key.Close();
             start_download();
         }
 
