@@ -71,7 +71,7 @@ namespace survarium_launcher
             this.footer_panel.Name = "footer_panel";
             this.footer_panel.Size = new System.Drawing.Size(899, 64);
             this.footer_panel.TabIndex = 1;
-            this.footer_panel.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panel4_MouseDown);
+            this.footer_panel.MouseDown += new System.Windows.Forms.MouseEventHandler(this.move_window_MouseDown);
             // 
             // play_button
             // 
@@ -92,8 +92,8 @@ namespace survarium_launcher
             this.download_progress.Size = new System.Drawing.Size(0, 47);
             this.download_progress.TabIndex = 3;
             this.download_progress.TabStop = false;
-            this.download_progress.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panel4_MouseDown);
-            this.download_progress.Paint += new System.Windows.Forms.PaintEventHandler(this.pictureBox1_Paint);
+            this.download_progress.MouseDown += new System.Windows.Forms.MouseEventHandler(this.move_window_MouseDown);
+            this.download_progress.Paint += new System.Windows.Forms.PaintEventHandler(this.download_progress_Paint);
             // 
             // status_label
             // 
@@ -106,7 +106,7 @@ namespace survarium_launcher
             this.status_label.Size = new System.Drawing.Size(749, 39);
             this.status_label.TabIndex = 2;
             this.status_label.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.status_label.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panel4_MouseDown);
+            this.status_label.MouseDown += new System.Windows.Forms.MouseEventHandler(this.move_window_MouseDown);
             this.status_label.Visible = false;
             // 
             // caption_header
@@ -121,7 +121,7 @@ namespace survarium_launcher
             this.caption_header.Name = "caption_header";
             this.caption_header.Size = new System.Drawing.Size(899, 17);
             this.caption_header.TabIndex = 10;
-            this.caption_header.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panel4_MouseDown);
+            this.caption_header.MouseDown += new System.Windows.Forms.MouseEventHandler(this.move_window_MouseDown);
             // 
             // close_button
             // 
@@ -175,7 +175,7 @@ namespace survarium_launcher
             this.download_progress_substrate.Size = new System.Drawing.Size(754, 47);
             this.download_progress_substrate.TabIndex = 4;
             this.download_progress_substrate.TabStop = false;
-            this.download_progress_substrate.Paint += new System.Windows.Forms.PaintEventHandler(this.footer_panel_Paint);
+            this.download_progress_substrate.Paint += new System.Windows.Forms.PaintEventHandler(this.download_progress_substrate_Paint);
             // 
             // minimize_button
             // 

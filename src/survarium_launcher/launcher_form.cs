@@ -67,7 +67,7 @@ namespace survarium_launcher
         private Boolean m_test;
         private downloader_type m_downloader_type;
 
-        private void panel4_MouseDown(object sender, MouseEventArgs e)
+        private void move_window_MouseDown(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -420,12 +420,12 @@ namespace survarium_launcher
             Application.Exit();
         }
 
-        private void pictureBox1_Paint(object sender, PaintEventArgs e)
+        private void download_progress_Paint(object sender, PaintEventArgs e)
         {
             e.Graphics.DrawString(status_label.Text, status_label.Font, Brushes.Black, new Point(2, 16), StringFormat.GenericTypographic);
         }
 
-        private void footer_panel_Paint(object sender, PaintEventArgs e)
+        private void download_progress_substrate_Paint(object sender, PaintEventArgs e)
         {
             e.Graphics.DrawString(status_label.Text, status_label.Font, Brushes.White, new Point(2, 16), StringFormat.GenericTypographic);
         }
