@@ -193,25 +193,25 @@ namespace survarium_launcher
 
         private string get_local_version()
         {
-            RegistryKey test = Registry.LocalMachine.OpenSubKey("Software\\Vostok Games\\Survarium", false);
-            if (test == null)
+            RegistryKey hklm_key = Registry.LocalMachine.OpenSubKey("Software\\Vostok Games\\Survarium", false);
+            if (hklm_key == null)
             {
                 return "0.0";
             }
             else
             {
-                Object exe = test.GetValue("launcher");
+                Object exe = hklm_key.GetValue("launcher");
                 if (exe != null)
                 {
                     String launcher = exe.ToString().ToLower();
                     if (!File.Exists(launcher))
                     {
-                        test.Close();
+                        hklm_key.Close();
                         return "0.0";
                     }
                 }
-                Object version = test.GetValue("version");
-                test.Close();
+                Object version = hklm_key.GetValue("version");
+                hklm_key.Close();
                 if (version != null)
                 {
                     return version.ToString();
@@ -397,23 +397,23 @@ namespace survarium_launcher
 
         private void play_button_click(object sender, EventArgs e)
         {
-            RegistryKey test = Registry.LocalMachine.OpenSubKey("Software\\Vostok Games\\Survarium", false);
+            RegistryKey hklm_key = Registry.LocalMachine.OpenSubKey("Software\\Vostok Games\\Survarium", false);
 
-            if ((test == null) ||
-                (test.GetValue("file to execute") == null) ||
-                (test.GetValue("working folder") == null) ||
-                (test.GetValue("arguments") == null) ||
-                (test.GetValue("version") == null) ||
-                (test.GetValue("file to execute") == null))
+            if ((hklm_key == null) ||
+                (hklm_key.GetValue("file to execute") == null) ||
+                (hklm_key.GetValue("working folder") == null) ||
+                (hklm_key.GetValue("arguments") == null) ||
+                (hklm_key.GetValue("version") == null) ||
+                (hklm_key.GetValue("file to execute") == null))
             {
                 MessageBox.Show("Please reinstall Survarium and try again");
                 return;
             }
 
             ProcessStartInfo p_info = new ProcessStartInfo();
-            p_info.WorkingDirectory = test.GetValue("working folder").ToString();
-            p_info.FileName = test.GetValue("file to execute").ToString();
-            p_info.Arguments = test.GetValue("arguments").ToString();
+            p_info.WorkingDirectory = hklm_key.GetValue("working folder").ToString();
+            p_info.FileName = hklm_key.GetValue("file to execute").ToString();
+            p_info.Arguments = hklm_key.GetValue("arguments").ToString();
 
             m_app_mutex.Close();
             Process.Start(p_info);
