@@ -385,7 +385,6 @@ namespace survarium_launcher
                     break;
 
                 default:
-                    Console.WriteLine("Invalid selection. Please select 1, 2, or 3.");
                     break;
             }
 
